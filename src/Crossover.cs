@@ -148,7 +148,7 @@ public class Crossover : MonoBehaviour {
             if (pSkills && Input.GetJoystickNames().Length > 0)
             {
                 joysticksDenied = true;
-                if (BinderData.EmulatorState != TEmulatorState.NONE)
+                if (BinderData.EmulatorState != TEmulatorState.Stopped)
                 {
                     RobotCControl.PauseProgram();
                 }
@@ -185,7 +185,7 @@ public class Crossover : MonoBehaviour {
         // gameEnded is set.
         if (matchTime < 0.01f)
         {
-            if (!matchEndOverride && RobotCControl.state == TEmulatorState.WORK)   
+            if (!matchEndOverride && RobotCControl.state == TEmulatorState.Running)   
             {
                 RobotCControl.PauseProgram();
             }
@@ -401,6 +401,9 @@ public class Crossover : MonoBehaviour {
 
             GUILayout.EndArea();
         }
+
+        if (pSkills)
+            switchWndShowing = GUI.Toggle(switchBtnRect, switchWndShowing, new GUIContent(string.Empty, "ttSwitchRobot"), switchBtnStyle);
 
         // While the reset window is open in programming skills, the robot program is paused on
         // every GUI pass.

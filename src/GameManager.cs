@@ -179,7 +179,7 @@ public abstract class GameManager : MonoBehaviour
         if (Input.GetJoystickNames().Length > 0)
         {
             hasJoystickViolation = true;
-            if (BinderData.EmulatorState != TEmulatorState.isStopped)
+            if (BinderData.EmulatorState != TEmulatorState.Stopped)
                 RobotCControl.PauseProgram();
         }
         else
@@ -308,7 +308,7 @@ public abstract class GameManager : MonoBehaviour
             GenerateScores();
 
             // pause program if match ends
-            if (RobotCControl.state == TEmulatorState.isRunning)
+            if (RobotCControl.state == TEmulatorState.Running)
             {
                 RobotCControl.PauseProgram();
             }
@@ -363,6 +363,7 @@ public abstract class GameManager : MonoBehaviour
         {
             // Scores refresh every frame while the match runs.
             GenerateScores();
+            GenerateTimeStamp();
             if (isJoystickBlocked)
             {
                 CheckJoystickViloation();

@@ -172,7 +172,7 @@ public class InTheZone : MonoBehaviour
 				Transform holdTransform = ((Component)heldObject).transform;
 				GameObject newRing = Instantiate(preload, holdTransform.position, holdTransform.rotation) as GameObject;
 				newRing.name = preload.name;
-				if(heldObject.Hold(preload.rigidbody))
+				if(heldObject.Hold(newRing.rigidbody))
 				{
 					break;
 				}

@@ -6,7 +6,7 @@ using UnityEngine;
 public class MagicGoal : MonoBehaviour {
     Transform ball;
     bool inside = false;
-    public BallAttribute.Ball color = BallAttribute.Ball.red;
+    public BallAttribute.Ball color = BallAttribute.Ball.orange;
     public bool capped = false;
     bool snap = true;
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -8,4 +10,15 @@ public interface NamedEntity
     /// </summary>
     [XmlAttribute]
     string name { get; }
+}
+
+public static class NamedEntityExtensions
+{
+    /// <summary>
+    /// The entity of that name, or null.
+    /// </summary>
+    public static T Lookup<T>(this IEnumerable<T> entities, string name) where T : NamedEntity
+    {
+        return entities.FirstOrDefault(e => e.name == name);
+    }
 }

@@ -7,7 +7,7 @@ public class RingChannelShelf : MonoBehaviour
 	/// Same queue scheme as RingChannel, but rings move along local z toward the shelf slot and
 	/// turn 90 degrees about z.
 	/// </summary>
-	public Shelf shelf;
+	public Post shelf;
 
 	private bool isScoring;
 	public float lerpSpeed = 1.0f;

@@ -10,7 +10,7 @@ public class ScoreZone : MonoBehaviour
     List<Transform> ballsIn = new List<Transform>();
     public int points = 0;
 
-    public BallAttribute.Ball color = BallAttribute.Ball.red;
+    public BallAttribute.Ball color = BallAttribute.Ball.orange;
 
     void OnTriggerEnter(Collider c)
     {
