@@ -69,7 +69,7 @@ public static class Scenes
 		foreach (float x in new[] { -width / 2, width / 2 })
 			foreach (float z in new[] { -length / 3, length / 3 })
 				Make("Wheel", x, radius, z, root.transform).AddComponent<WheelCollider>().radius = radius;
-		Make("Claw", 0, radius + 0.05f, length / 2 + 0.03f, root.transform).AddComponent<HoldObject>();
+		Make("Claw", 0, radius + 0.05f, length / 2, root.transform).AddComponent<HoldObject>();
 		GameObject hook = Make("Hook", 0, radius + 0.2f, 0, root.transform);
 		Box(hook, 0.04f, 0.04f, 0.04f, true);
 		PhysicsHook physicsHook = hook.AddComponent<PhysicsHook>();
@@ -139,8 +139,8 @@ public static class Scenes
 
 	static void BankShot()
 	{
-		HighGoal high = Make("High Goal", 0, 0.4f, 1.1f).AddComponent<HighGoal>();
-		Box(high.gameObject, 0.3f, 0.1f, 0.2f, true);
+		HighGoal high = Make("High Goal", 0, 0.3f, 1.1f).AddComponent<HighGoal>();
+		Box(high.gameObject, 0.3f, 0.4f, 0.2f, true);
 		LowGoal low = Make("Low Goal", 0, 0.05f, 1.1f).AddComponent<LowGoal>();
 		Box(low.gameObject, 0.3f, 0.1f, 0.2f, true);
 		Box(Make("Clean Zone", 0.45f, 0.05f, 0), 0.2f, 0.1f, 0.4f, true).gameObject.AddComponent<CleanSlate>();
