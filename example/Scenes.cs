@@ -202,6 +202,7 @@ public static class Scenes
 		{
 			GameObject ball = Ball((i % 2 == 0 ? "Orange" : "Blue") + " Ball" + (i / 2 + 1), i < 2 ? -0.45f : 0.45f, 0.3f * i - 0.45f);
 			ball.AddComponent<BallAttribute>().color = i % 2 == 0 ? BallAttribute.Ball.orange : BallAttribute.Ball.blue;
+			Box(ball, 0.06f, 0.06f, 0.06f);
 			Box(Make("Ball Collider", ball.transform.position.x, 0.03f, ball.transform.position.z, ball.transform, "Ball"), 0.06f, 0.06f, 0.06f);
 		}
 		Crossover crossover = new GameObject("Crossover").AddComponent<Crossover>();

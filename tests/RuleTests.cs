@@ -82,12 +82,12 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void Crossover_TheResetWindowReplacesTheRobot()
+	public void Crossover_TheResetWindowTakesOffTheHeldBallAndReplacesTheRobot()
 	{
-		var play = Play.Field("crossover", "PROGRAMMING SKILLS");
+		var play = Play.Field("crossover", "PROGRAMMING SKILLS").Do("hold Blue Ball2");
 		GameObject old = Play.Robot;
 		play.Click("(switchBtnStyle)").Click("RESET ROBOT");
-		Assert.True(old == null && Play.Robot != null);
+		Assert.True(old == null && Play.Robot != null && GameObject.Find("Blue Ball2") == null);
 	}
 
 	[Fact]

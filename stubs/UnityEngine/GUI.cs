@@ -27,10 +27,10 @@ namespace UnityEngine
 
 	public class RectOffset
 	{
-		public int left, right, top, bottom;
+		public int bottom;
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperCenter }
 
 	public class GUIStyle
 	{
@@ -68,7 +68,7 @@ namespace UnityEngine
 		public static GUIContent none { get { return new GUIContent(); } }
 	}
 
-	public enum FocusType { Passive, Keyboard }
+	public enum FocusType { Passive }
 
 	public static class GUIUtility
 	{
