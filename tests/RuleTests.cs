@@ -104,11 +104,15 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void InTheZone_AtTimeUpTheProgramIsPausedAndTheHighScoreChecked()
+	public void InTheZone_AJoystickOrTimeUpPausesTheProgramAndTheHighScoreIsChecked()
 	{
 		var play = Play.Field("inthezone", "PROGRAMMING SKILLS", "cs2n");
 		RobotCControl.StartProgram();
-		play.Do("frames 3000");
+		play.Do("joystick on", "frames 1");
+		Assert.Equal(TEmulatorState.Paused, RobotCControl.state);
+		Assert.Contains("box noJoysticksImage", play.Screen);
+		RobotCControl.StartProgram();
+		play.Do("joystick off", "frames 3000");
 		Assert.Equal(TEmulatorState.Paused, RobotCControl.state);
 		Assert.Contains("SUBMITTED SCORE: 0", play.output.ToString());
 	}
@@ -124,6 +128,16 @@ public class RuleTests
 		Application.LoadLevel("Field");
 		play.Do("frames 3002");
 		Assert.Contains("High score is 1", play.Screen);
+	}
+
+	[Fact]
+	public void MatchDrivers_SignedInTheScoreIsSubmittedToTheLevelsCompetition()
+	{
+		foreach (var game in new[] { new[] { "bankshot", "vexiq-bankshot-Rskills-2015-16" }, new[] { "crossover", "vex-iq-crossover-robot-skills" } })
+		{
+			var play = Play.Field(game[0], "ROBOT SKILLS", "cs2n").Do("frames 3000").Click("(submitScoreButton)");
+			Assert.Contains("OpenURL https://competitions.invalid/submit/" + game[1], play.output.ToString());
+		}
 	}
 
 	[Fact]
