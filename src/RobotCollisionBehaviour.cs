@@ -19,7 +19,7 @@ public class RobotCollisionBehaviour : MonoBehaviour
 	protected bool CollisionExitIsRobot(Collider c)
 	{
 		bool isRobot = c.transform.root.GetComponent<RobotControl>() != null;
-		if (isRobot && robotContacts > 0)
+		if (isRobot)
 			robotContacts--;
 		return isRobot;
 	}

@@ -98,8 +98,7 @@ namespace UnityEngine
 
 	public struct Color
 	{
-		public float r, g, b, a;
-		public static Color black { get { return new Color { a = 1 }; } }
+		public static Color black { get { return new Color(); } }
 	}
 
 	public static class Mathf

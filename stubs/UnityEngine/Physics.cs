@@ -25,9 +25,8 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool isTrigger;
-		public Vector3 center;
 
-		public virtual Bounds bounds { get { return new Bounds(transform.position + center, Vector3.zero); } }
+		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		public Rigidbody attachedRigidbody
 		{
@@ -44,13 +43,13 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = new Vector3(1, 1, 1);
-		public override Bounds bounds { get { return new Bounds(transform.position + center, size); } }
+		public override Bounds bounds { get { return new Bounds(transform.position, size); } }
 	}
 
 	public class WheelCollider : Collider
 	{
 		public float radius = 0.5f;
-		public override Bounds bounds { get { return new Bounds(transform.position + center, new Vector3(2, 2, 2) * radius); } }
+		public override Bounds bounds { get { return new Bounds(transform.position, new Vector3(2, 2, 2) * radius); } }
 	}
 
 	public struct JointSpring
