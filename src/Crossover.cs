@@ -69,7 +69,6 @@ public class Crossover : MonoBehaviour {
                 cm.IsCompetition = true;
                 isComp = true;
                 pSkills = false;
-                input.enabled = false;
             break;
 
             case programmingSkills:
@@ -77,6 +76,7 @@ public class Crossover : MonoBehaviour {
                 cm.IsCompetition = true;
                 pSkills = true;
                 isComp = true;
+                input.enabled = false;
             break;
 
             // Any other level is a practice run with no competition ID, so no online score is
@@ -256,8 +256,8 @@ public class Crossover : MonoBehaviour {
             }
         } else
         {
-            // The score to submit tracks the total only while time remains, so it holds the last
-            // value before time ran out.
+            // The score to submit tracks the total while time remains; the bridge bonus is added
+            // to it when it is awarded.
             submitScore = totalScore;
         }
 
@@ -294,6 +294,7 @@ public class Crossover : MonoBehaviour {
         if (!(rampLogic.isRobotOnFloor()) && rampLogic.isRampBalance() && rampLogic.isRobotOnRamp())
         {
             balance = 25;
+            submitScore += balance;
             message = "Passed!";
         } else
         {

@@ -1,18 +1,19 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Counts the robot's colliders touching this object; a collider is the robot's when its root holds
-/// RobotControl.
+/// Keeps the robot's colliders touching this object; a collider is the robot's when its root holds
+/// RobotControl. A destroyed robot sends no exit, so its colliders are left out when asked.
 /// </summary>
 public class RobotCollisionBehaviour : MonoBehaviour
 {
-	private int robotContacts;
+	private readonly List<Collider> robotContacts = new List<Collider>();
 
 	protected bool CollisionEnterIsRobot(Collider c)
 	{
 		bool isRobot = c.transform.root.GetComponent<RobotControl>() != null;
 		if (isRobot)
-			robotContacts++;
+			robotContacts.Add(c);
 		return isRobot;
 	}
 
@@ -20,12 +21,13 @@ public class RobotCollisionBehaviour : MonoBehaviour
 	{
 		bool isRobot = c.transform.root.GetComponent<RobotControl>() != null;
 		if (isRobot)
-			robotContacts--;
+			robotContacts.Remove(c);
 		return isRobot;
 	}
 
 	protected bool HasRobotCollision()
 	{
-		return robotContacts > 0;
+		robotContacts.RemoveAll(c => c == null);
+		return robotContacts.Count > 0;
 	}
 }

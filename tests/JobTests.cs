@@ -100,12 +100,17 @@ public class JobTests
 	[Fact]
 	public void Crossover_ScoresCubbiesZonesParkingAndTheBalancedBridge()
 	{
-		var play = Play.Field("crossover").Do("move Orange Ball1 -0.4 0.03 0.8", "move Blue Ball1 0.4 0.2 1.0", "frames 3");
+		var play = Play.Field("crossover", "ROBOT SKILLS", "cs2n").Do("axis Vertical 1", "frames 5", "axis Vertical 0");
+		Assert.True(Play.Robot.transform.position.z > -0.9f);
+		play.Do("move Orange Ball1 -0.4 0.03 0.8", "move Blue Ball1 0.4 0.2 1.0", "frames 3");
 		Assert.Contains("label \"3\" (scoreStyle)", play.Screen);
 		play.Do("move Robot 0 0.07 0", "frames 3000");
 		Assert.Contains("CHECKING BRIDGE FOR BALANCE...", play.Screen);
-		play.Do("frames 400");
+		play.Do("frames 400").Click("(submitScoreButton)");
 		Assert.Contains("You scored 33 points", play.Screen);
+		float? submitted = null;
+		((CS2N)Session.current).GetCompetitionScore("vex-iq-crossover-robot-skills", s => submitted = s, e => { });
+		Assert.Equal(33f, submitted);
 	}
 
 	[Fact]

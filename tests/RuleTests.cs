@@ -82,12 +82,15 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void Crossover_TheResetWindowTakesOffTheHeldBallAndReplacesTheRobot()
+	public void Crossover_ProgrammingSkillsIsNotDrivenAndTheResetRobotParks()
 	{
-		var play = Play.Field("crossover", "PROGRAMMING SKILLS").Do("hold Blue Ball2");
+		var play = Play.Field("crossover", "PROGRAMMING SKILLS").Do("axis Vertical 1", "frames 5", "axis Vertical 0", "hold Blue Ball2");
 		GameObject old = Play.Robot;
+		Assert.Equal(-0.9f, old.transform.position.z);
 		play.Click("(switchBtnStyle)").Click("RESET ROBOT");
 		Assert.True(old == null && Play.Robot != null && GameObject.Find("Blue Ball2") == null);
+		play.Do("frames 1650", "move Robot 0 0.07 0", "frames 2");
+		Assert.Contains("label \"5\" (scoreStyle)", play.Screen);
 	}
 
 	[Fact]
