@@ -310,7 +310,7 @@ public static class Scenes
 		PlayObjectManager manager = new GameObject("Play Object Manager").AddComponent<PlayObjectManager>();
 		manager.knockOuts = new[] { exit };
 		manager.hanging = hanging;
-		Box(Make("Floor Goal", -0.4f, 0.04f, 0.2f), 0.3f, 0.08f, 0.3f, true).gameObject.AddComponent<FloorGoal>();
+		FloorGoal floorGoal = Box(Make("Floor Goal", -0.4f, 0.04f, 0.2f), 0.3f, 0.08f, 0.3f, true).gameObject.AddComponent<FloorGoal>();
 
 		NextLevel nextLevel = new GameObject("Next Level").AddComponent<NextLevel>();
 		nextLevel.compSkin = new GUISkin();
@@ -322,5 +322,7 @@ public static class Scenes
 		nextLevel.bonusBasePoints = 2;
 		nextLevel.knockOutPoints = 1;
 		nextLevel.hangingPoints = new[] { 0, 2, 5, 10 };
+		nextLevel.floorGoal = floorGoal;
+		nextLevel.floorGoalPoints = 1;
 	}
 }

@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The stacking game on GameManager's match: stacked objects off and on the base level, regular and
-/// bonus, knock-outs and the hang, as the scene's PlayObjectManager counts them, each times the
-/// points the scene sets.
+/// bonus, knock-outs and the hang, as the scene's PlayObjectManager counts them, and the objects in
+/// the floor goal, each times the points the scene sets.
 /// </summary>
 public class NextLevel : GameManager
 {
@@ -13,10 +13,12 @@ public class NextLevel : GameManager
 	public int bonusPoints;
 	public int bonusBasePoints;
 	public int knockOutPoints;
+	public int floorGoalPoints;
 	/// <summary>
 	/// Indexed by PlayObjectManager.GetHangingIndex: none, floor, med, high.
 	/// </summary>
 	public int[] hangingPoints = new int[4];
+	public FloorGoal floorGoal;
 
 	private PlayObjectManager playObjects;
 	private TeamScoreValues[] rows = new TeamScoreValues[0];
@@ -34,6 +36,7 @@ public class NextLevel : GameManager
 			Row("Stacked Bonus Objects", playObjects.GetBonusObjectsScored(), bonusPoints),
 			Row("Base Bonus Objects", playObjects.GetBonusObjectsScored(true), bonusBasePoints),
 			Row("Knock-outs", playObjects.GetKnockOuts(), knockOutPoints),
+			Row("Floor Goal Objects", floorGoal.getScore(), floorGoalPoints),
 			Row("Hanging", 1, hangingPoints[playObjects.GetHangingIndex()])
 		};
 		toatlScore = rows.Sum(r => r.value * r.multiplier[0]);

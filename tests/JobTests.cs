@@ -202,13 +202,12 @@ public class JobTests
 	}
 
 	[Fact]
-	public void FloorGoal_CountsTheTaggedObjectsInside()
+	public void FloorGoal_ScoresTheTaggedObjectsInside()
 	{
 		var play = Play.Field("nextlevel").Do("move Cube3 -0.4 0.04 0.2", "move Cube4 -0.35 0.04 0.25", "frames 2");
-		var goal = Play.Get<FloorGoal>("Floor Goal");
-		Assert.Equal(2, goal.getScore());
+		Assert.Contains("label \"2\" (White20MC)", play.Screen);
 		play.Do("move Cube3 0.4 0.04 -0.6", "frames 2");
-		Assert.Equal(1, goal.getScore());
+		Assert.Contains("label \"1\" (White20MC)", play.Screen);
 	}
 
 	[Fact]
