@@ -65,6 +65,10 @@ public static class Program
 				case "push":
 					Named(w).rigidbody.velocity = Vector(w);
 					break;
+				case "where":
+					Transform t = Find(rest).transform;
+					Console.WriteLine(rest + " at " + Three(t.position) + " turned " + Three(t.eulerAngles));
+					break;
 				case "hold":
 					var cm = (ChallengeManager)UnityEngine.Object.FindObjectOfType(typeof(ChallengeManager));
 					Console.WriteLine(cm.currentRobot.transform.FindComponentInDescendents<HoldObject>().Hold(Find(rest).rigidbody) ? "held" : "not held");
@@ -99,6 +103,11 @@ public static class Program
 	{
 		int n = w.Length;
 		return new Vector3(Number(w[n - 3]), Number(w[n - 2]), Number(w[n - 1]));
+	}
+
+	static string Three(Vector3 v)
+	{
+		return string.Format(CultureInfo.InvariantCulture, "{0:F3} {1:F3} {2:F3}", v.x, v.y, v.z);
 	}
 
 	static float Number(string s)

@@ -118,6 +118,7 @@ public static class Scenes
 		Make("spnear", 0, 0, -0.9f);
 		Make("spfar", 0, 0, 0.9f);
 		new GameObject("Input Controller").AddComponent<InputController>();
+		new GameObject("Controller Shortcuts").AddComponent<ResetSimulationController>();
 		GameObject floor = Make("Floor", 0, -0.05f, 0);
 		Box(floor, 1.3f, 0.1f, 2.5f);
 		switch (game)
@@ -156,7 +157,6 @@ public static class Scenes
 		Box(Make("Ball Eater", -0.5f, 0.05f, 1.1f), 0.1f, 0.1f, 0.1f, true).gameObject.AddComponent<BallEater>();
 		Make("Ball Stand", 0.3f, 0, -0.5f).AddComponent<BreakForce>().ball = balls[3].transform;
 		Make("Table Edge", 0, -0.1f, 0).AddComponent<CheckEdge>();
-		new GameObject("Controller Shortcuts").AddComponent<ResetSimulationController>();
 		TrajectoryVIZ trajectory = new GameObject("Trajectory").AddComponent<TrajectoryVIZ>();
 		trajectory.robotWithLauncher = "Launchbot";
 		trajectory.trajToolTip = Texture("trajToolTip", 200, 100);

@@ -109,13 +109,10 @@ public class RuleTests
 	[Fact]
 	public void InTheZone_AJoystickOrTimeUpPausesTheProgramAndTheHighScoreIsChecked()
 	{
-		var play = Play.Field("inthezone", "PROGRAMMING SKILLS", "cs2n");
-		RobotCControl.StartProgram();
-		play.Do("joystick on", "frames 1");
+		var play = Play.Field("inthezone", "PROGRAMMING SKILLS", "cs2n").Do("press Start", "joystick on", "frames 1");
 		Assert.Equal(TEmulatorState.Paused, RobotCControl.state);
 		Assert.Contains("box noJoysticksImage", play.Screen);
-		RobotCControl.StartProgram();
-		play.Do("joystick off", "frames 3000");
+		play.Do("joystick off", "press Start", "press Start", "frames 3000");
 		Assert.Equal(TEmulatorState.Paused, RobotCControl.state);
 		Assert.Contains("SUBMITTED SCORE: 0", play.output.ToString());
 	}
