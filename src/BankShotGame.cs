@@ -516,7 +516,8 @@ public class BankShotGame : MonoBehaviour
 
 				spawnPos += size;
 
-				Destroy(p.gameObject);
+				p.GetComponent<HeldObject>().owner = null;
+				p.isKinematic = false;
 			}
 
 			spawnPayload.Clear();

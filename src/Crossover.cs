@@ -524,7 +524,8 @@ public class Crossover : MonoBehaviour {
                     }
                     offset += extentOffset;
 
-                    Destroy(payload.gameObject);
+                    payload.GetComponent<HeldObject>().owner = null;
+                    payload.isKinematic = false;
                 }
                 spawnPayload.Clear();
 

@@ -44,7 +44,9 @@ public class RuleTests
 	public void BankShot_TheResetWindowTakesOffWhatTheRobotHoldsAndResetsItOnTheChosenPoint()
 	{
 		var play = Play.Field("bankshot", "PROGRAMMING SKILLS").Do("hold Ball2").Click("(switchBtnStyle)").Do("click 3").Click("RESET ROBOT").Do("frames 1");
-		Assert.True(GameObject.Find("Ball2") == null);
+		Rigidbody ball = GameObject.Find("Ball2").rigidbody;
+		Assert.True(ball.GetComponent<HeldObject>().owner == null && !ball.isKinematic);
+		Assert.Equal(0.06f, ball.transform.position.z, 3);
 		Assert.Equal(0.9f, Play.Robot.transform.position.z);
 		Assert.Equal("spfar", LevelInfo.currentStartingPoint.name);
 	}
@@ -88,7 +90,8 @@ public class RuleTests
 		GameObject old = Play.Robot;
 		Assert.Equal(-0.9f, old.transform.position.z);
 		play.Click("(switchBtnStyle)").Click("RESET ROBOT");
-		Assert.True(old == null && Play.Robot != null && GameObject.Find("Blue Ball2") == null);
+		Assert.True(old == null && Play.Robot != null);
+		Assert.Equal(0.06f, GameObject.Find("Blue Ball2").transform.position.z, 3);
 		play.Do("frames 1650", "move Robot 0 0.07 0", "frames 2");
 		Assert.Contains("label \"5\" (scoreStyle)", play.Screen);
 	}
