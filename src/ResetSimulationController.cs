@@ -12,8 +12,8 @@ public class ResetSimulationController : MonoBehaviour
 		cm = (ChallengeManager)FindObjectOfType(typeof(ChallengeManager));
 	}
 	
-	// Update is called once per frame	- Physics
-	void FixedUpdate ()
+	// Update is called once per frame, as a button press lasts one frame
+	void Update ()
 	{
 		if (Input.GetButtonDown("Start"))
 		{
