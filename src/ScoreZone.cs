@@ -35,7 +35,8 @@ public class ScoreZone : MonoBehaviour
     {
         if (c.CompareTag("Ball") && c.transform.parent.CompareTag("Grabbable"))
         {
-            if (ballsIn.Contains(c.transform.parent))
+            // The ball stays counted while another of its colliders is still inside.
+            if (ballsIn.Contains(c.transform.parent) && !c.transform.parent.FindComponentsInDescendents<Collider>().Any(x => x != c && x.CompareTag("Ball") && x.bounds.Intersects(collider.bounds)))
                 ballsIn.Remove(c.transform.parent); 
         }
     }

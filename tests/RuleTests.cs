@@ -65,13 +65,23 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void Crossover_ABallTouchedByTheRobotIsNotCountedByItsZone()
+	public void Crossover_AZoneSkipsABallTheRobotTouchesAndKeepsOneWithAColliderStillInside()
 	{
 		var play = Play.Field("crossover").Do("hold Orange Ball1", "move Robot -0.4 -0.06 0.35", "frames 2", "move Robot -0.4 -0.06 0.55", "frames 3");
 		var zone = Play.Get<ScoreZone>("Orange Zone");
 		Assert.Equal(0, zone.getPointValue());
 		play.Do("move Orange Ball2 -0.35 0.03 0.92", "frames 2");
 		Assert.Equal(1, zone.getPointValue());
+		// A ball of two colliders stays counted while one of them is still inside.
+		Transform ball = GameObject.Find("Orange Ball2").transform;
+		var second = new GameObject("Ball Collider2") { tag = "Ball" };
+		second.transform.parent = ball;
+		second.transform.position = ball.position - new Vector3(0, 0, 0.1f);
+		second.AddComponent<BoxCollider>().size = new Vector3(0.06f, 0.06f, 0.06f);
+		play.Do("frames 2", "move Orange Ball2 -0.35 0.03 1.05", "frames 2");
+		Assert.Equal(1, zone.getPointValue());
+		play.Do("move Orange Ball2 -0.35 0.03 1.2", "frames 2");
+		Assert.Equal(0, zone.getPointValue());
 	}
 
 	[Fact]

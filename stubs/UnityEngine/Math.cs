@@ -83,7 +83,7 @@ namespace UnityEngine
 			size = hi - lo;
 		}
 
-		internal bool Touches(Bounds b)
+		public bool Intersects(Bounds b)
 		{
 			return min.x <= b.max.x && b.min.x <= max.x && min.y <= b.max.y && b.min.y <= max.y
 				&& min.z <= b.max.z && b.min.z <= max.z;

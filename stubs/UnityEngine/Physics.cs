@@ -143,7 +143,7 @@ namespace UnityEngine
 				{
 					Collider a = colliders[i], b = colliders[j];
 					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-					if ((ra == null && rb == null) || ra == rb || !a.bounds.Touches(b.bounds))
+					if ((ra == null && rb == null) || ra == rb || !a.bounds.Intersects(b.bounds))
 						continue;
 					now[a.id < b.id ? (a, b) : (b, a)] = a.isTrigger || b.isTrigger;
 				}
