@@ -119,7 +119,7 @@ public class JobTests
 		var play = Play.Field("inthezone");
 		Assert.Contains("Match Loads Remaining: 24", play.Screen);
 		Assert.Contains("label \"1:00\"", play.Screen);
-		Assert.Equal("Preload Ring", Claw.Held.Single().name);
+		Assert.Same(GameObject.Find("Preload Ring").rigidbody, Claw.Held.Single());
 	}
 
 	[Fact]
