@@ -14,13 +14,13 @@ public class MagicGoal : MonoBehaviour {
     {
         if(c.CompareTag("Ball")){
             if(c.transform.parent.GetComponent<BallAttribute>().color == color){
-                // Only the first contact releases the ball from its holder and resets its
-                // rotation. Later frames just pin it at the goal's position.
+                // Only the first contact releases the ball from its holder and turns it to
+                // the goal's rotation. Later frames just pin it at the goal's position.
                 if(snap){
                     ball = c.transform.parent;
                     ball.GetComponent<HeldObject>().owner = null;
                     ball.transform.eulerAngles = transform.eulerAngles;
-                    ball.rotation = new Quaternion();
+                    ball.rotation = transform.rotation;
                     ball.GetComponent<BallAttribute>().scoredInGoal = true;
                 }
                 ball.transform.position = transform.position;
