@@ -22,8 +22,8 @@ public class PhysicsHook : MonoBehaviour {
 				rb.useGravity = false;
 			}
 		}else{
-			slider.rigidbody.constraints = RigidbodyConstraints.None;
-			mainBot.rigidbody.constraints = RigidbodyConstraints.None;
+			slider.constraints = RigidbodyConstraints.None;
+			mainBot.constraints = RigidbodyConstraints.None;
 			foreach (Rigidbody rb in weightless) {
 				rb.useGravity = true;
 			}

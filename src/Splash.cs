@@ -54,7 +54,7 @@ public class Splash : MonoBehaviour {
 				// list throws here.
 				updateVersion = downloads[0].version.ToString();
 				if(downloads[0].version.CompareTo(ProductInfo.current.version) > 0) {
-					((RENMEREN)Session.current).GetDownloadUrl(downloads[0], (string url) => {
+					session.GetDownloadUrl(downloads[0], (string url) => {
 						downloadURL = url;
 						// The button is shown only after the URL arrives.
 						bShowUpdateButton = true;
