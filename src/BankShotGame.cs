@@ -487,9 +487,7 @@ public class BankShotGame : MonoBehaviour
 
 			// Held objects are collected before the robot is replaced so they can be moved off it
 			// first.
-			IEnumerable<IHoldObject> a = robot.FindComponentsInDescendents<IHoldObject>();
-
-			spawnPayload = a.SelectMany(g => g.Held).ToList();
+			spawnPayload = robot.FindComponentsInDescendents<IHoldObject>().SelectMany(g => g.Held).ToList();
 
 			// Objects are laid out along +z, starting half the combined depth forward.
 			Vector3 spawnPos = Vector3.forward * spawnPayload.Sum(p => p.collider.bounds.size.z) / 2;

@@ -106,12 +106,7 @@ public class RampPhysics : RobotCollisionBehaviour {
     /// ±2 band for the balance spring.
     /// </summary>
     public bool isRampBalance() {
-        bool b = false;
-        if (GetComponent<HingeJoint>().angle >= -11f && GetComponent<HingeJoint>().angle <= 11f) {
-            b = true;
-        }
-
-        return b;
+        return GetComponent<HingeJoint>().angle >= -11f && GetComponent<HingeJoint>().angle <= 11f;
     }
 
     public bool isRobotOnRamp() {

@@ -26,9 +26,7 @@ public class TrajectoryVIZ : MonoBehaviour
 	void OnGUI ()
 	{
 		GUILayout.BeginArea (trajectoryButtonRect);
-		if (isShowing = GUILayout.Toggle (isShowing, new GUIContent (string.Empty, "trajToolTip"), activeButton))
-		{
-		}
+		isShowing = GUILayout.Toggle (isShowing, new GUIContent (string.Empty, "trajToolTip"), activeButton);
 		GUILayout.EndArea ();
 
 		Texture2D displayToolTip = null;
