@@ -44,34 +44,15 @@ public class InTheZone : MonoBehaviour
     private ChallengeManager cm;
 
 	[Header("Scoring")]
-	[Header("Goals")]
     private int blueStackScore;
-	[Header("Goals")]
-	[Header("Scoring")]
     private int redStackScore;
-	[Header("Scoring")]
-	[Header("Goals")]
     private int blueZoneScore;
-	[Header("Goals")]
-	[Header("Scoring")]
     private int redZoneScore;
-	[Header("Goals")]
-	[Header("Scoring")]
     private int blueHighStack;
-	[Header("Scoring")]
-	[Header("Goals")]
     private int redHighStack;
-	[Header("Goals")]
-	[Header("Scoring")]
     private int blueTotal;
-	[Header("Scoring")]
-	[Header("Goals")]
     private int redTotal;
-	[Header("Scoring")]
-	[Header("Goals")]
     private int redParkingScore;
-	[Header("Scoring")]
-	[Header("Goals")]
     private int blueParkingScore;
 	[Header("InTheZone")]
 	public int matchLoadsRemaining = 24;
@@ -165,7 +146,6 @@ public class InTheZone : MonoBehaviour
 		// that refuse it still get a ring spawned at their position.
 		if(robot.FindComponentInDescendents<HoldObject>() != null)
 		{
-			HoldObject holder = robot.FindComponentInDescendents<HoldObject>();
 			IEnumerable<IHoldObject> heldObjects = robot.FindComponentsInDescendents<IHoldObject>();
 			foreach(IHoldObject heldObject in heldObjects)
 			{
@@ -336,7 +316,7 @@ public class InTheZone : MonoBehaviour
 					
 					// The clock is frozen while waiting, and the wait time feeds autonPauseTime so
 					// matchTime stays fixed once the driver phase starts.
-					matchTime = matchDuration - (float)autonDuration;
+					matchTime = matchDuration - autonDuration;
 					autonPauseTime += Time.deltaTime;
 					if (BinderData.EmulatorState == TEmulatorState.Running) {
 						hasDriverStarted = true;
