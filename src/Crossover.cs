@@ -510,10 +510,10 @@ public class Crossover : MonoBehaviour {
                     // Casts down from 5 units above so the object lands on whatever surface is
                     // below its slot.
                     var rayOrigin = offset + Vector3.up * 5;
-                    var rayTarget = Vector3.down;
+                    var rayDirection = Vector3.down;
 
                     RaycastHit hit;
-                    if (Physics.Raycast(rayOrigin, rayTarget, out hit))
+                    if (Physics.Raycast(rayOrigin, rayDirection, out hit))
                     {
                         // The object's half-height plus 0.01 keeps its collider from starting
                         // inside the surface.
